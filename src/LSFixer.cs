@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class LSFixer : MonoBehaviour
+{
+
+    /// <summary>
+    /// An empty constructor; Unity creates MonoBehaviours itself.
+    /// </summary>
+    public LSFixer()
+    {
+
+    }
+	// Use this for initialization
+	void Start ()
+	{
+	    // This restores the time scale after scenes that left it near zero.
+	    Time.timeScale = 1;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}
