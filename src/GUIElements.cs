@@ -59,9 +59,7 @@ public class GUIElements : MonoBehaviour
             Screen.height * 5 / 12), gaspedal);
         GUI.DrawTexture(new Rect(Screen.width * 21 / 28, Screen.height * 23 / 32, Screen.width / 9,
             Screen.height / 5), breakpedal);
-        // The arrows depend on "ControlSettings", not on the Buttons/Tilt keys that
-        // ControlsDisplay uses.
-        if (PlayerPrefs.GetInt("ControlSettings") == 1)
+        if (PlayerPrefs.GetInt("Buttons") == 1)
         {
 
 
