@@ -9,9 +9,7 @@ public class CameraHandler : MonoBehaviour {
 	private void OnGUI()
 	{
 		GUI.skin = gameplaySkin;
-		// This is true unless both flags are set, so the button is still drawn while only paused
-		// or only finished.
-		if( !GUIElements.isPaused || !GUIElements.isFinished) 
+		if( !GUIElements.isPaused && !GUIElements.isFinished) 
 		{
 			if (GUI.Button(new Rect(Screen.width - Screen.height/5 - Screen.height/6,Screen.height/50,
 			                        Screen.height/6,Screen.height/6),cam))
