@@ -275,12 +275,11 @@ namespace UnityEngine
 
 	public class Sprite : Object
 	{
-		public Texture2D texture;
 		public Rect rect;
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
 		{
-			return new Sprite { name = texture.name, texture = texture, rect = rect };
+			return new Sprite { name = texture.name, rect = rect };
 		}
 	}
 
@@ -345,8 +344,9 @@ namespace UnityEngine
 	// A download: an http(s) URL is read from WWW_ROOT/host/path, a file:// URL from its file.
 	public class WWW
 	{
-		public readonly string url, text, error;
+		public readonly string text, error;
 		public readonly byte[] bytes;
+		readonly string url;
 
 		public WWW(string url)
 		{
