@@ -37,7 +37,7 @@ public class GUIElements : MonoBehaviour
     private void AdMobInterstitial()
     {
         // The banner and interstitial are used only while RemoveAds_cbs is 0; if it is nonzero,
-        // interstitial stays null and the IsLoaded checks below throw.
+        // interstitial stays null and is never shown.
         if (PlayerPrefs.GetInt("RemoveAds_cbs") == 0)
         {
             Menu.bannerView.Show();
@@ -109,7 +109,7 @@ public class GUIElements : MonoBehaviour
 
             // This sits inside the paused branch and OnGUI runs several times per frame, so Show
             // is attempted repeatedly while the game is paused.
-            if (interstitial.IsLoaded())
+            if (interstitial != null && interstitial.IsLoaded())
             {
                 interstitial.Show();
             }
@@ -154,7 +154,7 @@ public class GUIElements : MonoBehaviour
                 Social.ReportScore(long.Parse(PlayerPrefs.GetInt("Unlocked Levels").ToString()),
                     "LEADERBOARD_ID", success => { });
             }
-            if (interstitial.IsLoaded())
+            if (interstitial != null && interstitial.IsLoaded())
             {
                 interstitial.Show();
             }

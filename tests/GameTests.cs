@@ -233,6 +233,12 @@ public class GameTests : IDisposable
 		Assert.Contains("PlayOneShot buttonSound", Play("click 370 300", "frames 1"));
 		Assert.Equal(1, Time.timeScale);
 		Assert.False(Drew("pauseBG"));
+		// Ads removed (the test's own call), at a fresh start: no interstitial, and pausing still works.
+		PlayerPrefs.SetInt("RemoveAds_cbs", 1);
+		GUIElements.interstitial = null;
+		output = Play("load 1", "frames 1", "click 1190 70", "frames 1");
+		Assert.True(Drew("pauseBG"));
+		Assert.DoesNotContain("Exception", output);
 	}
 
 	[Fact]
@@ -261,6 +267,10 @@ public class GameTests : IDisposable
 		Assert.Equal(1, Get<CanvasGroup>("Finish Canvas").alpha);
 		Play("ui Finish.NextLevel", "frames 2");
 		Assert.Equal("2", Application.loadedLevelName);
+		PlayerPrefs.SetInt("RemoveAds_cbs", 1);
+		GUIElements.interstitial = null;
+		Assert.DoesNotContain("Exception", Play("load 2", "frames 1", "trigger Finish"));
+		Assert.Equal(3, PlayerPrefs.GetInt("Unlocked Levels"));
 	}
 
 	[Fact]
