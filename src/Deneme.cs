@@ -70,14 +70,14 @@ public class Deneme : MonoBehaviour {
 
 	public void SetButtons(bool isChecked)
 	{
-		// The stored value is the inverse of the toggle: checked writes 0, unchecked writes 1.
+		// The stored value follows the toggle: checked writes 1, unchecked writes 0.
 		if (isChecked)
 		{
-			PlayerPrefs.SetInt("Buttons",0);
+			PlayerPrefs.SetInt("Buttons",1);
 		}
 		else
 		{
-			PlayerPrefs.SetInt("Buttons",1);
+			PlayerPrefs.SetInt("Buttons",0);
 		}
 		// Both static instances must already be set by their Start methods, or this call throws.
 		ControlsDisplay.instance.SelectControl();
@@ -88,11 +88,11 @@ public class Deneme : MonoBehaviour {
 	{
 		if (isChecked)
 		{
-			PlayerPrefs.SetInt("Tilt",0);
+			PlayerPrefs.SetInt("Tilt",1);
 		}
 		else
 		{
-			PlayerPrefs.SetInt("Tilt",1);
+			PlayerPrefs.SetInt("Tilt",0);
 		}
 		ControlsDisplay.instance.SelectControl();
 		MobileInputGet.instance.SelectControl();

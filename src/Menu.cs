@@ -63,16 +63,16 @@ public class Menu : MonoBehaviour {
 
 	public void SetButtons (bool isChecked){
 		if (isChecked) {
-			PlayerPrefs.SetInt ("Buttons", 0);
-		} else {
 			PlayerPrefs.SetInt ("Buttons", 1);
+		} else {
+			PlayerPrefs.SetInt ("Buttons", 0);
 		}
 	}
 	public void SetTilt (bool isChecked){
 		if (isChecked) {
-			PlayerPrefs.SetInt ("Tilt", 0);
-		} else {
 			PlayerPrefs.SetInt ("Tilt", 1);
+		} else {
+			PlayerPrefs.SetInt ("Tilt", 0);
 		}
 	}
 

@@ -130,15 +130,15 @@ public class GameTests : IDisposable
 		Assert.True(Object("Left").activeSelf && Object("Right").activeSelf);
 		Assert.True(Drew("leftArrow") && Drew("rightArrow"));
 		Assert.False(MobileInputGet.instance.isTilt);
-		Play("ui Deneme.SetTilt false");
+		// Checking one toggle of the pair unchecks the other.
+		Play("ui Deneme.SetButtons false", "ui Deneme.SetTilt true", "frames 1");
 		Assert.False(Object("Left").activeSelf || Object("Right").activeSelf);
 		Assert.True(MobileInputGet.instance.isTilt);
-		Play("ui Deneme.SetButtons true", "frames 1");
 		Assert.False(Drew("leftArrow"));
-		Play("ui Deneme.SetTilt true", "ui Deneme.SetButtons false");
+		Play("ui Deneme.SetTilt false", "ui Deneme.SetButtons true");
 		Assert.True(Object("Left").activeSelf);
 		Assert.False(MobileInputGet.instance.isTilt);
-		Play("load Menu", "ui Menu.SetTilt false", "ui Menu.SetButtons true", "load Menu");
+		Play("load Menu", "ui Menu.SetButtons false", "ui Menu.SetTilt true", "load Menu");
 		Assert.Equal(1, PlayerPrefs.GetInt("Tilt"));
 		Assert.Equal(0, PlayerPrefs.GetInt("Buttons"));
 		Assert.True(Get<Toggle>("tilt").isOn);
