@@ -32,6 +32,8 @@ public static class Player
 	public static bool Run(string line)
 	{
 		var words = line.Split(' ');
+		var held = Input.touches;
+		Input.touches = new Touch[0];
 		try
 		{
 			switch (words[0])
@@ -39,9 +41,11 @@ public static class Player
 				case "frames": for (int i = int.Parse(words[1]); i > 0; i--) Frame(); break;
 				case "click": Frame(new Vector2(float.Parse(words[1]), float.Parse(words[2]))); break;
 				case "touch":
-					Input.touches = new[] { new Touch { position = new Vector2(float.Parse(words[1]), float.Parse(words[2])) } };
+					// A finger touching on the line before is still down: it began there.
+					var position = new Vector2(float.Parse(words[1]), float.Parse(words[2]));
+					Input.touches = new[] { new Touch { position = position, phase = held.Length == 0 ? TouchPhase.Began
+						: held[0].position.Equals(position) ? TouchPhase.Stationary : TouchPhase.Moved } };
 					Frame();
-					Input.touches = new Touch[0];
 					break;
 				case "ui":
 					var name = words[1].Split('.');

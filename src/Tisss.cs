@@ -11,7 +11,7 @@ public class Tisss : MonoBehaviour {
 	void Update () {
 		foreach(Touch touch in Input.touches)
 		{
-			if (touch.position.x > (Screen.width/6)*4.3f) {
+			if (touch.phase == TouchPhase.Began && touch.position.x > (Screen.width/6)*4.3f) {
 				if (touch.position.x < (Screen.width/6)*5.4f) {
 					if (touch.position.y > Screen.height/20) {
 						if (touch.position.y < Screen.height/4) {

@@ -308,9 +308,12 @@ namespace UnityEngine
 		public static void Quit() { Console.WriteLine("Quit"); isQuitting = true; }
 	}
 
+	public enum TouchPhase { Began, Moved, Stationary }
+
 	public struct Touch
 	{
 		public Vector2 position;
+		public TouchPhase phase;
 	}
 
 	public static class Input

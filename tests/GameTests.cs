@@ -367,8 +367,10 @@ public class GameTests : IDisposable
 	public void BrakeHiss_PlaysOnlyForATouchOnTheBrakePedal()
 	{
 		Level(1);
-		Assert.Contains("PlayClipAtPoint tissSound", Play("touch 1000 100"));
-		Assert.DoesNotContain("PlayClipAtPoint", Play("touch 1000 300", "touch 100 100"));
+		// A finger held on the pedal for three frames plays it once.
+		var output = Play("touch 1000 100", "touch 1000 100", "touch 1000 100");
+		Assert.Single(output.Split('\n'), l => l.StartsWith("PlayClipAtPoint tissSound"));
+		Assert.DoesNotContain("PlayClipAtPoint", Play("frames 1", "touch 1000 300", "frames 1", "touch 100 100"));
 	}
 
 	[Fact]
