@@ -10,7 +10,7 @@ public class sPassiveRotation : MonoBehaviour {
 	void Update () {
 
 		if (axis == RotationAxis.xAxis)
-			transform.eulerAngles += new Vector3(rotationSpeed, 0, 0);
+			transform.Rotate(rotationSpeed, 0, 0);
 
 		if (axis == RotationAxis.yAxis)
 			transform.eulerAngles += new Vector3(0, rotationSpeed, 0);

@@ -117,6 +117,9 @@ namespace UnityEngine
 			set { rotation = Quaternion.Euler(value.x, value.y, value.z); }
 		}
 
+		// About the object's own axes.
+		public void Rotate(float x, float y, float z) { rotation = rotation * Quaternion.Euler(x, y, z); }
+
 		public void LookAt(Transform target)
 		{
 			var d = target.position - position;

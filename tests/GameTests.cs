@@ -361,6 +361,11 @@ public class GameTests : IDisposable
 		Level(1);
 		Play("frames 10");
 		Assert.InRange(Object("Prop").transform.eulerAngles.y, 10.9f, 11.1f);
+		// About x it spins on past 90 degrees of pitch: half a turn in 180 frames faces it backwards.
+		Get<sPassiveRotation>("Prop").axis = sPassiveRotation.RotationAxis.xAxis;
+		Object("Prop").transform.rotation = Quaternion.identity;
+		Play("frames 180");
+		Assert.InRange((Object("Prop").transform.rotation * Vector3.forward).z, -1.01f, -0.99f);
 	}
 
 	[Fact]
