@@ -119,6 +119,8 @@ public class Menu : MonoBehaviour {
 		}
 	}
 	void AdMobBanner(){
+		if (bannerView != null)
+			bannerView.Destroy ();
 		bannerView = new BannerView("ca-app-pub-XXXXXXXXXXXXXXXX/XXXXXXXXXX", AdSize.SmartBanner, AdPosition.Bottom);
 		AdRequest request = new AdRequest.Builder().Build();
 		

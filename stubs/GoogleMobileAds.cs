@@ -1,5 +1,5 @@
 // Stand-in for Google Mobile Ads (GoogleMobileAds.Api): an ad service, not rebuilt. An interstitial is
-// loaded by LoadAd and used up by Show; each show and hide is printed.
+// loaded by LoadAd and used up by Show; each show, hide and destroy is printed.
 using System;
 
 namespace GoogleMobileAds.Api
@@ -25,6 +25,7 @@ namespace GoogleMobileAds.Api
 		public void LoadAd(AdRequest request) { }
 		public void Show() { Console.WriteLine("Banner shown"); }
 		public void Hide() { Console.WriteLine("Banner hidden"); }
+		public void Destroy() { Console.WriteLine("Banner destroyed"); }
 	}
 
 	public class InterstitialAd
