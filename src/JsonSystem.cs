@@ -76,7 +76,7 @@ public class JsonSystem : MonoBehaviour
 
                 // The integer Range excludes the maximum, so the index runs from 0 to quantity-1;
                 // an empty list throws here.
-                randomAd = (int)Mathf.Round((Random.Range(0, wwwReklam.quantity)));
+                randomAd = Random.Range(0, wwwReklam.quantity);
                 WWW adimg = new WWW(wwwReklam.reklamlar[randomAd].image);
                 yield return adimg;
                 isReady = true;
@@ -104,7 +104,7 @@ public class JsonSystem : MonoBehaviour
             else
             {
 
-                randomAd = (int)Mathf.Round(Random.Range(0, wwwReklam.quantity));
+                randomAd = Random.Range(0, wwwReklam.quantity);
                 WWW adimg = new WWW(wwwReklam.reklamlar[randomAd].image);
                 yield return adimg;
                 isReady = true;

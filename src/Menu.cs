@@ -171,7 +171,7 @@ public class Menu : MonoBehaviour {
 				Sprite s2 = Sprite.Create(adTexture, rec, new Vector2(0,0),1);
 				adImage.sprite =	Sprite.Create(adTexture, rec, new Vector2(0,0), 0.01f);
 				adImageSmall.sprite =	Sprite.Create(adTexture, rec, new Vector2(0,0), 0.01f);			} else {
-				randomAd = (int) Mathf.Round(Random.Range(0,wwwReklam.quantity));
+				randomAd = Random.Range(0,wwwReklam.quantity);
 				WWW adimg = new WWW(wwwReklam.reklamlar[randomAd].image);
 				yield return adimg;
 				WWW adimgSmall = new WWW(wwwReklam.reklamlar[0].image);
@@ -198,7 +198,7 @@ public class Menu : MonoBehaviour {
 				Sprite s2 = Sprite.Create(adTexture, rec, new Vector2(0,0),1);
 				adImage.sprite =	Sprite.Create(adTexture, rec, new Vector2(0,0), 0.01f);
 				adImageSmall.sprite =	Sprite.Create(adTexture, rec, new Vector2(0,0), 0.01f);			} else {
-				randomAd = (int) Mathf.Round(Random.Range(0,wwwReklam.quantity));
+				randomAd = Random.Range(0,wwwReklam.quantity);
 				WWW adimg = new WWW(wwwReklam.reklamlar[randomAd].image);
 				yield return adimg;
 				WWW adimgSmall = new WWW(wwwReklam.reklamlar[0].image);

@@ -214,7 +214,6 @@ namespace UnityEngine
 			return Lerp(a, a + (delta > 180 ? delta - 360 : delta), t);
 		}
 
-		public static float Round(float f) { return (float)Math.Round(f); }
 	}
 
 	public static class Time
