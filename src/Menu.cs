@@ -168,7 +168,6 @@ public class Menu : MonoBehaviour {
 				isReady = true; showOwnAd = true;
 				Texture2D adTexture = adimg.texture;
 				Rect rec = new Rect(0,0,adTexture.width,adTexture.height);
-				Sprite s2 = Sprite.Create(adTexture, rec, new Vector2(0,0),1);
 				adImage.sprite =	Sprite.Create(adTexture, rec, new Vector2(0,0), 0.01f);
 				adImageSmall.sprite =	Sprite.Create(adTexture, rec, new Vector2(0,0), 0.01f);			} else {
 				randomAd = Random.Range(0,wwwReklam.quantity);
@@ -180,8 +179,6 @@ public class Menu : MonoBehaviour {
 				Texture2D adTexture = adimg.texture, adTextureSmall = adimgSmall.texture;
 				Rect rec = new Rect(0,0,adTexture.width,adTexture.height);
 				Rect recSmall = new Rect(0,0,adTextureSmall.width,adTextureSmall.height);
-				Sprite s2 = Sprite.Create(adTexture, rec, new Vector2(0,0),1);
-				Sprite s3 = Sprite.Create(adTextureSmall, recSmall, new Vector2(0,0),1);
 				adImage.sprite =	Sprite.Create(adTexture, rec, new Vector2(0,0), 0.01f);
 				adImageSmall.sprite =	Sprite.Create(adTextureSmall, recSmall, new Vector2(0,0), 0.01f);
 			}
@@ -195,7 +192,6 @@ public class Menu : MonoBehaviour {
 				isReady = true; showOwnAd = true;
 				Texture2D adTexture = adimg.texture;
 				Rect rec = new Rect(0,0,adTexture.width,adTexture.height);
-				Sprite s2 = Sprite.Create(adTexture, rec, new Vector2(0,0),1);
 				adImage.sprite =	Sprite.Create(adTexture, rec, new Vector2(0,0), 0.01f);
 				adImageSmall.sprite =	Sprite.Create(adTexture, rec, new Vector2(0,0), 0.01f);			} else {
 				randomAd = Random.Range(0,wwwReklam.quantity);
@@ -207,8 +203,6 @@ public class Menu : MonoBehaviour {
 				Texture2D adTexture = adimg.texture, adTextureSmall = adimgSmall.texture;
 				Rect rec = new Rect(0,0,adTexture.width,adTexture.height);
 				Rect recSmall = new Rect(0,0,adTextureSmall.width,adTextureSmall.height);
-				Sprite s2 = Sprite.Create(adTexture, rec, new Vector2(0,0),1);
-				Sprite s3 = Sprite.Create(adTextureSmall, recSmall, new Vector2(0,0),1);
 				adImage.sprite =	Sprite.Create(adTexture, rec, new Vector2(0,0), 0.01f);
 				adImageSmall.sprite =	Sprite.Create(adTextureSmall, recSmall, new Vector2(0,0), 0.01f);			}
 			PlayerPrefs.SetInt ("AtTheBegin", 0);
