@@ -151,7 +151,7 @@ public class GUIElements : MonoBehaviour
                 PlayerPrefs.SetInt("Unlocked Levels", int.Parse(Application.loadedLevelName) + 1);
                 // The score reported is the new unlocked-level count; the result callback is
                 // ignored.
-                Social.ReportScore(long.Parse(PlayerPrefs.GetInt("Unlocked Levels").ToString()),
+                Social.ReportScore(PlayerPrefs.GetInt("Unlocked Levels"),
                     "LEADERBOARD_ID", success => { });
             }
             if (interstitial != null && interstitial.IsLoaded())
