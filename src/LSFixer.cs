@@ -2,14 +2,6 @@ using UnityEngine;
 
 public class LSFixer : MonoBehaviour
 {
-
-    /// <summary>
-    /// An empty constructor; Unity creates MonoBehaviours itself.
-    /// </summary>
-    public LSFixer()
-    {
-
-    }
 	// Use this for initialization
 	void Start ()
 	{
