@@ -1,6 +1,4 @@
 using UnityEngine;
-using GoogleMobileAds.Api;
-using UnityEngine.UI;
 
 public class Finish : MonoBehaviour {
 	

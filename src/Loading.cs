@@ -1,4 +1,3 @@
-using MadLevelManager;
 using UnityEngine;
 
 public class Loading : MonoBehaviour
