@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Per-wheel contact data; only fields are shown, so any meaning beyond the field names comes from
-/// code that fills them.
+/// Per-wheel contact data: whether the wheel is grounded, what it touches and where.
 /// </summary>
 public class WheelContact
 {
