@@ -213,7 +213,6 @@ namespace UnityEngine
 			float delta = Repeat(b - a, 360);
 			return Lerp(a, a + (delta > 180 ? delta - 360 : delta), t);
 		}
-
 	}
 
 	public static class Time
